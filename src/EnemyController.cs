@@ -506,7 +506,7 @@ public class EnemyController : MonoBehaviour
                 }
                 else
                 {
-                    forceIt.AddForce(this.transform.right * 0.005f);
+                    forceIt.AddForce(this.transform.right * -0.005f);
                 }
             }
         }

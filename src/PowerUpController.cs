@@ -21,7 +21,7 @@ public class PowerUpController : MonoBehaviour
         if (instance != null)
         {
 
-            Debug.Log("One more HealthController is used!");
+            Debug.Log("One more PowerUpController is used!");
 
             return;
 
