@@ -78,7 +78,6 @@ public static class Scene
         money.moneyTextUI = Label("MoneyText", hud);
         health.HealthUI = Obj("HealthBar", hud).AddComponent<Image>();
         stop.pauseButton = health.pauseButton = Button("PauseButton", hud, stop.PauseGame).gameObject;
-        stop.settingsButton = Button("SettingsButton", hud, stop.SetSettings).gameObject;
         powerUps.TextMagnet = Label("TextMagnet", hud).gameObject;
         powerUps.TextNitro = Label("TextNitro", hud).gameObject;
         powerUps.TextLaser = Label("TextLaser", hud).gameObject;
@@ -101,6 +100,7 @@ public static class Scene
         UnityAction openHelp = () => { help.SetActive(true); help.SendMessage("SetHelpActive"); };
         save.buttonToHelp = Button("Help", menu, openHelp);
         Button("PauseHelp", stop.pauseUI.transform, openHelp);
+        stop.settingsButton = Button("SettingsButton", hud, stop.SetSettings, () => stop.settingsUI.SendMessage("SetSettingsActive")).gameObject;
         Button("MenuSettings", menu, () => settingsAnim.SetBool("Show", true), () => stop.settingsUI.SendMessage("SetSettingsActive"));
         back.buttonBackHelp = Button("BackHelp", help.transform, () => help.SetActive(false), back.SetHelpFalse, back.SetQuitTrue);
         back.buttonBackHelpPause = Button("BackHelpPause", help.transform, () => help.SetActive(false), back.SetHelpFalse);
