@@ -4,14 +4,9 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        GameObject owner;
         internal bool awoken, started;
-
-        public GameObject gameObject
-        {
-            get => owner;
-            internal set { owner = value; name = value.name; }
-        }
+        public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }

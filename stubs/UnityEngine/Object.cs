@@ -8,7 +8,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
+        public virtual string name { get => objectName; set => objectName = value; }
         internal bool destroyed;
 
         public static bool operator ==(Object a, Object b)
