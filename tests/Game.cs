@@ -25,6 +25,43 @@ static class Game
         Engine.Step();
     }
 
+    /// <summary>A launch with a save: no money, level 1 and these ints and floats.</summary>
+    public static void LaunchWithSave(params (string key, object value)[] save)
+    {
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("Money", 0);
+        PlayerPrefs.SetInt("Level", 1);
+        foreach ((string key, object value) in save)
+        {
+            if (value is int i)
+            {
+                PlayerPrefs.SetInt(key, i);
+            }
+            else
+            {
+                PlayerPrefs.SetFloat(key, (float)value);
+            }
+        }
+        Launch(fresh: false);
+    }
+
+    /// <summary>Whether the game asks to quit while the action runs.</summary>
+    public static bool Quits(System.Action action)
+    {
+        bool quit = false;
+        System.Action onQuit = () => quit = true;
+        Application.quitting += onQuit;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Application.quitting -= onQuit;
+        }
+        return quit;
+    }
+
     /// <summary>A first launch, the help closed and Play tapped.</summary>
     public static void Play()
     {

@@ -22,16 +22,8 @@ public class LaunchTests
     [Fact]
     public void ASaveBringsProgressCarsAndMuteFlagsBack()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("Money", 500);
-        PlayerPrefs.SetInt("Level", 3);
-        PlayerPrefs.SetFloat("StartDist", 1.5f);
-        PlayerPrefs.SetFloat("QuestDistance", 12);
-        PlayerPrefs.SetInt("car2", 1);
-        PlayerPrefs.SetInt("carGun0", 2);
-        PlayerPrefs.SetInt("carShield1", 1);
-        PlayerPrefs.SetInt("audioMute", 1);
-        Launch(fresh: false);
+        LaunchWithSave(("Money", 500), ("Level", 3), ("StartDist", 1.5f), ("QuestDistance", 12f), ("car2", 1),
+            ("carGun0", 2), ("carShield1", 1), ("audioMute", 1));
 
         Assert.False(Find("HelpUI").activeSelf);
         Assert.Equal("500", Text("MoneyText"));
@@ -47,8 +39,7 @@ public class LaunchTests
         Assert.True(Get<AudioSource>("GameMusic").mute);
         Assert.False(Get<AudioSource>("ExplosionSource").mute);
 
-        PlayerPrefs.SetFloat("StartDist", 0.25f);
-        Launch(fresh: false);
+        LaunchWithSave(("StartDist", 0.25f));
         Assert.Equal("250 meters", Text("DistanceText"));
     }
 

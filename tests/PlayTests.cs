@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 using static Game;
@@ -8,12 +7,7 @@ public class PlayTests
     [Fact]
     public void PlayStartsARunFromTheSavedCheckpoint()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("Money", 0);
-        PlayerPrefs.SetFloat("StartDist", 0.5f);
-        PlayerPrefs.SetInt("Level", 2);
-        PlayerPrefs.SetInt("carShield0", 1);
-        Launch(fresh: false);
+        LaunchWithSave(("StartDist", 0.5f), ("Level", 2), ("carShield0", 1));
         Click("Play");
 
         Assert.False(StopController.instance.Stop || StopController.instance.End || StopController.instance.menu);
@@ -185,63 +179,40 @@ public class PlayTests
     [Fact]
     public void EscapePressesTheBackButtonOfTheOpenMenuPanelAndQuitsFromTheMenu()
     {
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        try
-        {
-            Launch();
-            Click("MenuSettings");
-            Key(KeyCode.Escape);
-            Assert.False(Find("HelpUI").activeSelf);
-            Assert.False(BackController.instance.MenuHelp);
-            Assert.True(BackController.instance.MenuSettings);
+        Launch();
+        Click("MenuSettings");
+        Assert.False(Quits(() => Key(KeyCode.Escape)));
+        Assert.False(Find("HelpUI").activeSelf);
+        Assert.False(BackController.instance.MenuHelp);
+        Assert.True(BackController.instance.MenuSettings);
 
-            Key(KeyCode.Escape);
-            Assert.False(Shows("SettingsUI", "Show"));
-            Assert.False(BackController.instance.MenuSettings);
+        Assert.False(Quits(() => Key(KeyCode.Escape)));
+        Assert.False(Shows("SettingsUI", "Show"));
+        Assert.False(BackController.instance.MenuSettings);
 
-            Click("Shop");
-            Assert.True(BackController.instance.MenuShop);
-            Key(KeyCode.Escape);
-            Assert.False(Shows("ShopUI1", "Show"));
-            Assert.False(BackController.instance.MenuShop);
-            Assert.False(quit);
+        Click("Shop");
+        Assert.True(BackController.instance.MenuShop);
+        Assert.False(Quits(() => Key(KeyCode.Escape)));
+        Assert.False(Shows("ShopUI1", "Show"));
+        Assert.False(BackController.instance.MenuShop);
 
-            Key(KeyCode.Escape);
-            Assert.True(quit);
-        }
-        finally
-        {
-            Application.quitting -= onQuit;
-        }
+        Assert.True(Quits(() => Key(KeyCode.Escape)));
     }
 
     [Fact]
     public void EscapeClosesThePanelsOfARunAndDoesNotQuit()
     {
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        try
-        {
-            Play();
-            Click("SettingsButton");
-            Key(KeyCode.Escape);
-            Assert.False(Shows("SettingsUI", "Show"));
-            Assert.False(StopController.instance.End);
+        Play();
+        Click("SettingsButton");
+        Key(KeyCode.Escape);
+        Assert.False(Shows("SettingsUI", "Show"));
+        Assert.False(StopController.instance.End);
 
-            Click("PauseButton");
-            Click("PauseHelp");
-            Key(KeyCode.Escape);
-            Assert.False(Find("HelpUI").activeSelf);
-            Assert.False(BackController.instance.MenuHelp);
-            Key(KeyCode.Escape);
-            Assert.False(quit);
-        }
-        finally
-        {
-            Application.quitting -= onQuit;
-        }
+        Click("PauseButton");
+        Click("PauseHelp");
+        Key(KeyCode.Escape);
+        Assert.False(Find("HelpUI").activeSelf);
+        Assert.False(BackController.instance.MenuHelp);
+        Assert.False(Quits(() => Key(KeyCode.Escape)));
     }
 }

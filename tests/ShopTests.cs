@@ -4,15 +4,6 @@ using static Game;
 
 public class ShopTests
 {
-    static void LaunchWith(int money, bool car2Paid = false)
-    {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("Money", money);
-        PlayerPrefs.SetInt("Level", 1);
-        PlayerPrefs.SetInt("car2", car2Paid ? 1 : 0);
-        Launch(fresh: false);
-    }
-
     [Fact]
     public void TheShopFreezesPlayAndShowsTheCarsPanel()
     {
@@ -29,7 +20,7 @@ public class ShopTests
     [Fact]
     public void BuyingSpendsMoneyRaisesTheLevelAndSavesOrIsRefused()
     {
-        LaunchWith(money: 150);
+        LaunchWithSave(("Money", 150));
         Click("BuyShield");
         Assert.Equal(50, MoneyController.instance.money);
         Assert.Equal(1, ShopController.instance.shield);
@@ -53,7 +44,7 @@ public class ShopTests
     [Fact]
     public void ArrowsWrapAroundCarryEachCarsUpgradesAndLockUnpaidCars()
     {
-        LaunchWith(money: 0);
+        LaunchWithSave();
         Click("Shop");
         ShopController.instance.shield = 2;
         Click("RightArrow");
@@ -82,7 +73,7 @@ public class ShopTests
     [Fact]
     public void APaidCarPlaysWithItsOwnHealthAndShowsItsSideGuns()
     {
-        LaunchWith(money: 0, car2Paid: true);
+        LaunchWithSave(("car2", 1));
         Click("Shop");
         Click("RightArrow");
         Step();
@@ -101,11 +92,7 @@ public class ShopTests
     [Fact]
     public void MuteFlagsMuteTheMusicAndTheSounds()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("Money", 0);
-        PlayerPrefs.SetInt("audioMute", 1);
-        PlayerPrefs.SetInt("soundMute", 1);
-        Launch(fresh: false);
+        LaunchWithSave(("audioMute", 1), ("soundMute", 1));
         Assert.True(Get<AudioSource>("MenuMusic").mute && Get<AudioSource>("GameMusic").mute);
         Assert.True(Get<AudioSource>("ExplosionSource").mute && Get<AudioSource>("EnemyGunShotSource").mute);
 
