@@ -110,6 +110,21 @@ public class BossTests
     }
 
     [Fact]
+    public void ABossDropIsPushedEitherWay()
+    {
+        var sides = new System.Collections.Generic.HashSet<float>();
+        for (int seed = 0; seed < 8; seed++)
+        {
+            Random.InitState(seed);
+            EnemyController boss = Boss(1);
+            Step();
+            Hit(boss, "Car1");
+            sides.Add(System.Math.Sign(Get<Rigidbody2D>("Coin(Clone)").velocity.x));
+        }
+        Assert.Equal(new float[] { -1, 1 }, sides.OrderBy(side => side));
+    }
+
+    [Fact]
     public void BossesMoveTheirOwnWays()
     {
         EnemyController boss = Boss(2);
