@@ -86,8 +86,9 @@ public static class Program
                 Console.WriteLine(Show(Get(w[1])));
                 break;
             case "list":
-                IEnumerable<GameObject> objects = w.Length > 1
-                    ? Enumerable.Range(0, Get(w[1]).transform.childCount).Select(i => Get(w[1]).transform.GetChild(i).gameObject)
+                Transform parent = w.Length > 1 ? Get(w[1]).transform : null;
+                IEnumerable<GameObject> objects = parent != null
+                    ? Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject)
                     : Engine.Objects.Where(o => o.activeInHierarchy);
                 Console.WriteLine(string.Join(", ", objects.Select(o => o.activeSelf ? o.name : o.name + " (off)")));
                 break;
@@ -115,14 +116,14 @@ public static class Program
     }
 
     /// <summary>The object's active flag, position and what it shows.</summary>
-    public static string Show(GameObject go)
+    static string Show(GameObject go)
     {
         var parts = new List<string> { go.name, go.activeInHierarchy ? "active" : "inactive", "at " + go.transform.position, "turned " + go.transform.rotation };
         if (go.GetComponent<Text>() is Text text) parts.Add("text \"" + text.text + "\"");
         if (go.GetComponent<Image>() is Image image) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
         if (go.GetComponent<TextMeshPro>() is TextMeshPro tmp) parts.Add("tmp \"" + tmp.text + "\"");
         if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sprite) parts.Add("colour " + sprite.color);
-        if (go.GetComponent<Animator>() is Animator animator) parts.Add("animator [" + string.Join(" ", animator.SetBools()) + "]");
+        if (go.GetComponent<Animator>() is Animator animator) parts.Add("animator [" + string.Join(" ", animator.TrueBools()) + "]");
         if (go.GetComponent<FPSDisplay>() != null) parts.Add("gui [" + string.Join(" | ", GUI.labels) + "]");
         return string.Join(", ", parts);
     }

@@ -38,7 +38,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
         public void SetTrigger(string name) => bools[name] = true;
-        public IEnumerable<string> SetBools() { foreach (var p in bools) if (p.Value) yield return p.Key; }
+        public IEnumerable<string> TrueBools() { foreach (var p in bools) if (p.Value) yield return p.Key; }
 
         internal override Component CloneFor(GameObject owner)
         {

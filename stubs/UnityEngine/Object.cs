@@ -31,6 +31,7 @@ namespace UnityEngine
             {
                 for (int i = go.transform.childCount - 1; i >= 0; i--) Destroy(go.transform.GetChild(i).gameObject);
                 foreach (Component c in go.components) c.destroyed = true;
+                go.transform.SetParentLocal(null);
                 Engine.objects.Remove(go);
             }
             obj.destroyed = true;
@@ -46,6 +47,8 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject copy = Copy(source, null, map);
             copy.name = source.name + "(Clone)";
+            copy.transform.position = source.transform.position;
+            copy.transform.rotation = source.transform.rotation;
             foreach (Object o in map.Values)
                 if (o is Component c) Remap(c, map);
             if (copy.activeInHierarchy) Engine.Activate(copy);
@@ -59,14 +62,17 @@ namespace UnityEngine
             map[source] = copy;
             foreach (Component c in source.components)
             {
-                Component cc = c is Transform ? copy.transform : c.CloneFor(copy);
                 if (c is Transform t)
                 {
                     copy.transform.localPosition = t.localPosition;
                     copy.transform.localRotation = t.localRotation;
                     copy.transform.localScale = t.localScale;
+                    map[t] = copy.transform;
                 }
-                map[c] = cc;
+                else
+                {
+                    map[c] = c.CloneFor(copy);
+                }
             }
             if (parent != null) copy.transform.SetParentLocal(parent);
             foreach (Transform child in source.transform.children) Copy(child.gameObject, copy.transform, map);
