@@ -156,10 +156,9 @@ public static class Scene
         }
         Button("LeftArrow", shopUI.transform, carChange.LeftArrow);
         Button("RightArrow", shopUI.transform, carChange.RightArrow);
-        UnityAction[] play = { back.SetQuitFalse, stop.PlayGame };
-        Button("Play", menu, play);
-        carChange.ShopPlayButton = Button("ShopPlay", shopUI.transform, play).gameObject;
-        carChange.ShopPlayButtonLocked = Obj("ShopPlayLocked", shopUI.transform, active: false);
+        // One Play button for the menu and the shop, so the purchase check holds on both.
+        carChange.ShopPlayButton = Button("Play", canvas, back.SetQuitFalse, stop.PlayGame).gameObject;
+        carChange.ShopPlayButtonLocked = Obj("ShopPlayLocked", canvas, active: false);
         stop.buttonToShop = Button("Shop", menu, stop.SetShop, () => shopUI.SendMessage("SetShopActive"));
         back.buttonBackShop = Button("BackShop", shopUI.transform, () => shop.actualUI.GetComponent<Animator>().SetBool("Show", false), back.SetShopFalse, back.SetQuitTrue);
 

@@ -55,14 +55,18 @@ public class ShopTests
         Assert.Equal(0, ShopController.instance.shield);
         Assert.Same(Find("ShopUI2"), ShopController.instance.actualUI);
         Assert.True(Shows("ShopUI2", "ComeRight"));
-        Assert.False(Find("ShopPlay").activeSelf);
+        Assert.False(Find("Play").activeSelf);
         Assert.True(Find("ShopPlayLocked").activeSelf);
+        Click("BackShop");
+        Assert.False(Find("Play").activeInHierarchy);
+        Assert.True(Find("ShopPlayLocked").activeInHierarchy);
 
+        Click("Shop");
         Click("LeftArrow");
         Assert.Equal(0, CarChangeController.instance.actualCar);
         Assert.Equal(2, ShopController.instance.shield);
         Assert.Equal("2", Text("ShieldLevel"));
-        Assert.True(Find("ShopPlay").activeSelf);
+        Assert.True(Find("Play").activeSelf);
         Click("LeftArrow");
         Assert.Equal(2, CarChangeController.instance.actualCar);
         Assert.True(Find("ShopPlayLocked").activeSelf);
@@ -77,8 +81,8 @@ public class ShopTests
         Click("Shop");
         Click("RightArrow");
         Step();
-        Assert.True(Find("ShopPlay").activeSelf);
-        Click("ShopPlay");
+        Assert.True(Find("Play").activeSelf);
+        Click("Play");
         Assert.Equal(400, HealthController.instance.health);
 
         ShopController.instance.doubleGun = 1;
