@@ -17,6 +17,8 @@ public static class Program
     public static void Main()
     {
         Application.quitting += () => quit = true;
+        // Numbers read the same under any LANG; the UI culture still picks the language.
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scene.Build();
         Engine.Step();
         Console.WriteLine("Commands: step [N] | click NAME | send NAME METHOD [ARG] | key NAME | touch X Y [ui] | drag X Y | lift | hit NAME OTHER | overlap NAME OTHER | show NAME | list [PARENT]");
@@ -123,6 +125,7 @@ public static class Program
         if (go.GetComponent<Image>() is Image image) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
         if (go.GetComponent<TextMeshPro>() is TextMeshPro tmp) parts.Add("tmp \"" + tmp.text + "\"");
         if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sprite) parts.Add("colour " + sprite.color);
+        if (go.GetComponent<AudioSource>() is AudioSource source) parts.Add((source.isPlaying ? "playing" : "not playing") + (source.mute ? ", muted" : ""));
         if (go.GetComponent<Animator>() is Animator animator) parts.Add("animator [" + string.Join(" ", animator.TrueBools()) + "]");
         if (go.GetComponent<FPSDisplay>() != null) parts.Add("gui [" + string.Join(" | ", GUI.labels) + "]");
         return string.Join(", ", parts);

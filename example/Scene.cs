@@ -183,19 +183,20 @@ public static class Scene
         spawnCars.spawnTrucks = 10;
         spawnCars.spawnPolice = 20;
 
-        // Bosses, from the lowest level up
+        // Bosses, from the lowest level up: each enemyLevel is the highest level it covers, and the
+        // last covers level 24, so the list cycles from level 25.
         enemySpawner.EnemyParent = Obj("Bosses", r);
         Transform bosses = enemySpawner.EnemyParent.transform;
-        EnemyController boss = Boss("Boss1", bosses, 1, 100, "EnemyShot1", aim: true);
+        EnemyController boss = Boss("Boss1", bosses, 6, 100, "EnemyShot1", aim: true);
         boss.followReverse = true;
-        boss = Boss("Boss2", bosses, 2, 150, "EnemyShot2", aim: false);
+        boss = Boss("Boss2", bosses, 12, 150, "EnemyShot2", aim: false);
         boss.move = true;
         boss.SpawnRockets = true;
         boss.OnDeathPowerUpSecond = "Magnet";
-        boss = Boss("Boss3", bosses, 3, 200, "EnemyShot3", aim: true);
+        boss = Boss("Boss3", bosses, 18, 200, "EnemyShot3", aim: true);
         boss.follow = true;
         boss.CustomShots = true;
-        boss = Boss("Boss4", bosses, 4, 250, "EnemyShot3", aim: false);
+        boss = Boss("Boss4", bosses, 24, 250, "EnemyShot3", aim: false);
         boss.CustomShots = true;
         boss.explode = true;
         GameObject sideGun = Obj("SideGun", boss.transform);
@@ -334,7 +335,7 @@ public static class Scene
         boss.startColor = Green;
         boss.halfHealth = Red;
         boss.healthUI = Obj("Bar", go.transform);
-        boss.healthUI.AddComponent<SpriteRenderer>();
+        boss.healthUI.AddComponent<SpriteRenderer>().color = Green;
         boss.smoke = Obj("Smoke", go.transform, active: false);
         boss.smoke.AddComponent<Animator>();
         boss.furnace = Obj("Furnace", go.transform, active: false);

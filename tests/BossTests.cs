@@ -39,12 +39,14 @@ public class BossTests
     [Fact]
     public void RocketsComeWithTheirBossAndLevelsCyclePastTheLast()
     {
-        Assert.Equal("Boss2", Boss(2).name);
+        Assert.Equal("Boss1", Boss(6).name);
+        Assert.Equal(0, Active("EnemyRocket(Clone)"));
+        Assert.Equal("Boss2", Boss(7).name);
         Assert.Equal(1, Active("EnemyRocket(Clone)"));
 
-        EnemyController boss = Boss(5);
+        EnemyController boss = Boss(25);
         Assert.Equal("Boss1", boss.name);
-        Assert.Equal(1 + 24, boss.enemyLevel);
+        Assert.Equal(6 + 24, boss.enemyLevel);
     }
 
     [Fact]
@@ -61,6 +63,7 @@ public class BossTests
         Assert.Equal(0, Active("EnemyShot1(Clone)"));
 
         Arrive(boss);
+        Assert.Equal(0, bar.GetComponent<SpriteRenderer>().color.r);
         Hit(boss, "Bullet");
         Assert.Equal(30, boss.health);
         Assert.Equal(30 / 80f, bar.localScale.x, 4);
@@ -88,7 +91,7 @@ public class BossTests
     [Fact]
     public void TheEndOfTheDeathAnimationBringsTheNextLevel()
     {
-        EnemyController boss = Boss(1);
+        EnemyController boss = Boss(6);
         Step();
         Hit(boss, "Car1");
         Assert.Equal(300 - 20, HealthController.instance.health);
@@ -96,13 +99,13 @@ public class BossTests
         Assert.True(RipplePostProcessor.instance.amount > 0);
 
         Send("Boss1", "EndDeathAnimation");
-        Assert.Equal(2, ScoreController.instance.level);
+        Assert.Equal(7, ScoreController.instance.level);
         Assert.False(boss.gameObject.activeSelf);
         Assert.Equal(new Vector3(3, 18).ToString(), boss.transform.position.ToString());
-        Assert.Equal(80, boss.health);
+        Assert.Equal(80 * 6, boss.health);
         Assert.False(StopController.instance.BossFight);
         Assert.True(EnemySpawner.instance.canSpawn);
-        Assert.Equal("Level 2", Text("LevelText"));
+        Assert.Equal("Level 7", Text("LevelText"));
 
         ScoreController.instance.distance = ScoreController.instance.saveDistance + 2;
         Step();
@@ -127,13 +130,13 @@ public class BossTests
     [Fact]
     public void BossesMoveTheirOwnWays()
     {
-        EnemyController boss = Boss(2);
+        EnemyController boss = Boss(7);
         Arrive(boss);
         float[] xs = Enumerable.Range(0, 400).Select(i => { Step(); return boss.transform.position.x; }).ToArray();
         Assert.InRange(xs.Min(), -0.05f, 0.05f);
         Assert.InRange(xs.Max(), 6.15f, 6.25f);
 
-        boss = Boss(3);
+        boss = Boss(13);
         Find("Car1").transform.position = new Vector3(5, -4);
         Arrive(boss);
         Step(300);
@@ -150,9 +153,9 @@ public class BossTests
     public void EachFiringWayKeepsItsCycle()
     {
         Assert.Equal(new[] { 1, 1, 2, 3 }, Shots(1, "EnemyShot1", 0, 70, 80, 160));
-        Assert.Equal(new[] { 1, 1, 2, 5, 5, 6 }, Shots(2, "EnemyShot2", 0, 20, 30, 110, 170, 180));
-        Assert.Equal(new[] { 1, 3, 3, 4 }, Shots(3, "EnemyShot3", 0, 60, 120, 130));
-        Assert.Equal(new[] { 1, 2, 3, 3, 4, 5, 5, 6 }, Shots(4, "EnemyShot3", 0, 80, 160, 170, 180, 205, 270, 280));
+        Assert.Equal(new[] { 1, 1, 2, 5, 5, 6 }, Shots(7, "EnemyShot2", 0, 20, 30, 110, 170, 180));
+        Assert.Equal(new[] { 1, 3, 3, 4 }, Shots(13, "EnemyShot3", 0, 60, 120, 130));
+        Assert.Equal(new[] { 1, 2, 3, 3, 4, 5, 5, 6 }, Shots(19, "EnemyShot3", 0, 80, 160, 170, 180, 205, 270, 280));
         Assert.True(Playing("EnemyGunShotSource"));
     }
 
@@ -166,7 +169,7 @@ public class BossTests
         Vector3 direction = Find("Car1").transform.position - gun.position;
         Assert.InRange(Angle(gun.rotation), Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 89, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 91);
 
-        gun = Boss(2).transform.Find("Gun");
+        gun = Boss(7).transform.Find("Gun");
         float[] angles = Enumerable.Range(0, 300).Select(i => { Step(); return Angle(gun.rotation); }).ToArray();
         Assert.InRange(angles.Min(), -18.5f, -17);
         Assert.InRange(angles.Max(), 17, 18.5f);
@@ -175,7 +178,7 @@ public class BossTests
     [Fact]
     public void ASideGunFiresEveryThreeAndAHalfSecondsOnScreenUntilTheRunEnds()
     {
-        EnemyController boss = Boss(4);
+        EnemyController boss = Boss(19);
         Step(100);
         Assert.Equal(0, Active("EnemyShot4(Clone)"));
         Arrive(boss);
