@@ -56,9 +56,9 @@ public static class Scene
 
         // Sounds
         music.menuMusic = Sound("MenuMusic", r);
-        music.gameMusic = Sound("GameMusic", r);
-        explosion.explosion = Sound("ExplosionSource", r);
-        buttonClick.enemyGunShot = Sound("EnemyGunShotSource", r);
+        music.gameMusic = Sound("GameMusic", r, playOnAwake: false);
+        explosion.explosion = Sound("ExplosionSource", r, playOnAwake: false);
+        buttonClick.enemyGunShot = Sound("EnemyGunShotSource", r, playOnAwake: false);
         powerUps.laserSound = Sound("LaserSound", r).gameObject;
         powerUps.laserSound.SetActive(false);
         audio.music = new[] { music.menuMusic, music.gameMusic };
@@ -77,7 +77,7 @@ public static class Scene
         score.distanceText = Label("DistanceText", hud);
         money.moneyTextUI = Label("MoneyText", hud);
         health.HealthUI = Obj("HealthBar", hud).AddComponent<Image>();
-        stop.pauseButton = health.pauseButton = Button("PauseButton", hud, stop.PauseGame).gameObject;
+        stop.pauseButton = health.pauseButton = Button("PauseButton", hud, stop.PauseGame, music.PlayMenuMusic).gameObject;
         powerUps.TextMagnet = Label("TextMagnet", hud).gameObject;
         powerUps.TextNitro = Label("TextNitro", hud).gameObject;
         powerUps.TextLaser = Label("TextLaser", hud).gameObject;
@@ -90,7 +90,7 @@ public static class Scene
         // Pause, settings and help panels
         stop.pauseUI = Obj("PauseUI", canvas).gameObject;
         stop.pauseUI.AddComponent<Animator>();
-        Button("Resume", stop.pauseUI.transform, stop.UnPauseGame);
+        Button("Resume", stop.pauseUI.transform, stop.UnPauseGame, music.menuMusic.Stop, music.gameMusic.Play);
         stop.settingsUI = Obj("SettingsUI", canvas);
         Animator settingsAnim = stop.settingsUI.AddComponent<Animator>();
         stop.settingsUI.AddComponent<ScriptForBackController>();
@@ -119,7 +119,7 @@ public static class Scene
         score.NewBestUI = Obj("NewBestUI", death, active: false);
         score.NewBestShine = Obj("NewBestShine", death, active: false);
         health.canBuyItem = Obj("CanBuyItem", death, active: false);
-        Button("Restart", death, start.restartButton);
+        Button("Restart", death, start.restartButton, music.menuMusic.Stop, music.gameMusic.Play);
         stop.buttonToMenu = Button("ToMenu", death, () => stop.SetMenu(true), back.SetQuitTrue);
 
         // Road, cars and the player's shots
@@ -157,7 +157,7 @@ public static class Scene
         Button("LeftArrow", shopUI.transform, carChange.LeftArrow);
         Button("RightArrow", shopUI.transform, carChange.RightArrow);
         // One Play button for the menu and the shop, so the purchase check holds on both.
-        carChange.ShopPlayButton = Button("Play", canvas, back.SetQuitFalse, stop.PlayGame).gameObject;
+        carChange.ShopPlayButton = Button("Play", canvas, back.SetQuitFalse, stop.PlayGame, music.menuMusic.Stop, music.gameMusic.Play).gameObject;
         carChange.ShopPlayButtonLocked = Obj("ShopPlayLocked", canvas, active: false);
         stop.buttonToShop = Button("Shop", menu, stop.SetShop, () => shopUI.SendMessage("SetShopActive"));
         back.buttonBackShop = Button("BackShop", shopUI.transform, () => shop.actualUI.GetComponent<Animator>().SetBool("Show", false), back.SetShopFalse, back.SetQuitTrue);
@@ -279,7 +279,12 @@ public static class Scene
         return button;
     }
 
-    static AudioSource Sound(string name, Transform parent) => Obj(name, parent).AddComponent<AudioSource>();
+    static AudioSource Sound(string name, Transform parent, bool playOnAwake = true)
+    {
+        AudioSource source = Obj(name, parent).AddComponent<AudioSource>();
+        source.playOnAwake = playOnAwake;
+        return source;
+    }
 
     static GameObject Car(string name, Transform parent, int health, float speed, Transform startPlace, Transform deathPlace, GraphicRaycaster raycaster, bool active)
     {

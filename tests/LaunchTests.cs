@@ -13,6 +13,8 @@ public class LaunchTests
         Assert.True(Find("HelpUI").activeSelf);
         Assert.True(BackController.instance.MenuHelp);
         Assert.Equal("1.0", Text("VersionText"));
+        Assert.True(Playing("MenuMusic"));
+        Assert.False(Playing("GameMusic") || Playing("ExplosionSource"));
         TextMeshPro text = Get<TextMeshPro>("text(Clone)");
         Assert.True(text.gameObject.activeSelf);
         Assert.Equal(" ", text.text);

@@ -156,6 +156,8 @@ public class PlayTests
     public void EscapeLostFocusAndAppPausePauseARunningGameOnce()
     {
         Play();
+        Assert.True(Playing("GameMusic"));
+        Assert.False(Playing("MenuMusic"));
         Key(KeyCode.Escape);
         Assert.True(Shows("PauseUI", "isPause"));
         Assert.Equal(0, Time.timeScale);
@@ -167,6 +169,7 @@ public class PlayTests
         Assert.False(Playing("MenuMusic"));
 
         Click("Resume");
+        Assert.True(Playing("GameMusic"));
         Send("StopController", "OnApplicationFocus", false);
         Assert.True(Playing("MenuMusic"));
         Assert.Equal(0, Time.timeScale);

@@ -42,6 +42,7 @@ public class PlayerTests
         Assert.Equal(0, HealthController.instance.health);
         Assert.True(Playing("ExplosionSource"));
         Assert.True(Playing("MenuMusic"));
+        Assert.False(Playing("GameMusic"));
         Assert.True(Shows("DeathUI", "Death"));
         Assert.True(Shows("Car1", "Death"));
         Assert.True(StopController.instance.End);
@@ -52,6 +53,8 @@ public class PlayerTests
         Click("Restart");
         Assert.False(Shows("DeathUI", "Death"));
         Assert.True(Find("PauseButton").activeSelf && Find("SettingsButton").activeSelf);
+        Assert.True(Playing("GameMusic"));
+        Assert.False(Playing("MenuMusic"));
 
         MoneyController.instance.money = 100;
         HealthController.instance.substractHealth(400);
@@ -110,7 +113,7 @@ public class PlayerTests
         Send("PowerUpController", "StartNitro");
         Step();
         Assert.Equal(2 * 3, PowerUpController.instance.laserDamage);
-        Assert.True(Find("LaserSound").activeSelf);
+        Assert.True(Playing("LaserSound"));
         Assert.True(Shows("Car1", "Laser"));
         Step();
         Assert.True(Shows("Car1", "Nitro"));
@@ -122,9 +125,12 @@ public class PlayerTests
         Play();
         Send("PowerUpController", "StartMagnet");
         Send("PowerUpController", "StartNitro");
+        Send("PowerUpController", "StartLaser");
         Step();
         float magnet = PowerUpController.instance.magnetTime;
         Click("PauseButton");
+        Assert.True(Playing("MenuMusic"));
+        Assert.False(Playing("GameMusic"));
         Step(50);
         Assert.Equal(magnet, PowerUpController.instance.magnetTime);
         Click("Resume");
@@ -132,7 +138,7 @@ public class PlayerTests
         Click("Shop");
         Step();
         Assert.Equal(0, PowerUpController.instance.magnetTime + PowerUpController.instance.nitroTime);
-        Assert.False(Find("TextMagnet").activeSelf || Find("TextNitro").activeSelf);
+        Assert.False(Find("TextMagnet").activeSelf || Find("TextNitro").activeSelf || Playing("LaserSound"));
         Step();
         Assert.False(Shows("Car1", "Nitro"));
         Send("PowerUpController", "StartMagnet");

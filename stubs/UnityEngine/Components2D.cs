@@ -50,10 +50,14 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool mute;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public bool mute, playOnAwake = true;
+        bool playing;
+        /// <summary>A source plays only while its object is active.</summary>
+        public bool isPlaying => playing && gameObject.activeInHierarchy;
+        public void Play() => playing = true;
+        public void Stop() => playing = false;
+        /// <summary>Becoming active starts the source if it plays on awake, else leaves it stopped.</summary>
+        void OnEnable() => playing = playOnAwake;
     }
 
     public class Camera : Behaviour
