@@ -281,7 +281,6 @@ public class EnemyController : MonoBehaviour
         }
 
         this.gameObject.GetComponent<Animator>().SetBool("Shot", true);
-        ButtonClick.instance.EnemyGunShot();
 
     }
 

@@ -41,7 +41,6 @@ public class ShotEnemySide : MonoBehaviour
         }
 
         this.gameObject.GetComponent<Animator>().SetBool("Shot", true);
-        ButtonClick.instance.EnemyGunShot();
     }
 
 }

@@ -138,7 +138,7 @@ public class StopController : MonoBehaviour
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         // key latches the Escape press so holding the key pauses only once; it rearms when the key
         // is released.

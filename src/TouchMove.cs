@@ -48,14 +48,15 @@ public class TouchMove : MonoBehaviour
                     if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
                     {
                         Debug.Log("X");
+                        uiTouch = false;
                         Move();
                     }
                     else
                     {
                         x++;
                         Debug.Log(x);
-                        // Once set, later touches take the PauseCar branch in Move instead of
-                        // steering.
+                        // The mark holds until a touch begins off the UI, which clears it before
+                        // Move.
                         uiTouch = true;
                     }
                 }

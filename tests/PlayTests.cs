@@ -170,6 +170,9 @@ public class PlayTests
 
         Click("Resume");
         Assert.True(Playing("GameMusic"));
+        Key(KeyCode.Escape);
+        Assert.Equal(0, Time.timeScale);
+        Click("Resume");
         Send("StopController", "OnApplicationFocus", false);
         Assert.True(Playing("MenuMusic"));
         Assert.Equal(0, Time.timeScale);
