@@ -37,9 +37,9 @@ public class MoneyController : MonoBehaviour
     /// <summary>
     /// The balance is not checked here and can go below zero.
     /// </summary>
-    public void SubstractMoney(int moneyToAdd)
+    public void SubstractMoney(int moneyToSubstract)
     {
-        money = money - moneyToAdd;
+        money = money - moneyToSubstract;
         UpdateMoneyUI();
     }
     public void UpdateMoneyUI()

@@ -35,7 +35,7 @@ public class TouchMove : MonoBehaviour
         SetStartPosition();
     }
 
-    int x;
+    int uiTouches;
     private void Update()
     {
         if (!StopController.instance.End && !StopController.instance.Stop)
@@ -53,8 +53,8 @@ public class TouchMove : MonoBehaviour
                     }
                     else
                     {
-                        x++;
-                        Debug.Log(x);
+                        uiTouches++;
+                        Debug.Log(uiTouches);
                         // The mark holds until a touch begins off the UI, which clears it before
                         // Move.
                         uiTouch = true;
