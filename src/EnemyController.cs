@@ -364,7 +364,7 @@ public class EnemyController : MonoBehaviour
     {
         health = startEnemyHealth;
         // Bar width is the remaining health fraction; the height is fixed at 0.9.
-        localScale.x = (float)(health / (float)startEnemyHealth);
+        localScale.x = health / (float)startEnemyHealth;
         localScale.y = 0.9f;
         healthUI.transform.localScale = localScale;
         healthUI.GetComponent<SpriteRenderer>().color = startColor;
@@ -391,7 +391,7 @@ public class EnemyController : MonoBehaviour
                 return;
             }
 
-            localScale.x = (float)(health / (float)startEnemyHealth);
+            localScale.x = health / (float)startEnemyHealth;
             localScale.y = 0.9f;
             healthUI.transform.localScale = localScale;
 

@@ -70,13 +70,13 @@ public class HealthController : MonoBehaviour
 
         // Heals one seventh of full health, capped at full; with 700 the step is 100, so 650 goes
         // to 700.
-        if (health + (int)((float)startHealt / 7.0f) > startHealt )
+        if (health + (int)(startHealt / 7.0f) > startHealt )
         {
             health = startHealt;
         }
         else
         {
-            health = health + (int)((float)startHealt / 7.0f);
+            health = health + (int)(startHealt / 7.0f);
         }
         UpdateHealthUI();
         HealGradient.GetComponent<Animator>().SetBool("Blick", true);
@@ -84,12 +84,12 @@ public class HealthController : MonoBehaviour
     public void UpdateHealthUI()
     {
 
-        HealthUI.fillAmount = ((float)health / (float)startHealt);
+        HealthUI.fillAmount = ((float)health / startHealt);
 
 
         // Below 20 percent the damage overlay keeps blinking until health rises again or the
         // player dies.
-        if (0.2f > ((float)health / (float)startHealt))
+        if (0.2f > ((float)health / startHealt))
         {
             DamageGradient.GetComponent<Animator>().SetBool("Blicking", true);
         }

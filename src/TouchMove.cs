@@ -262,7 +262,6 @@ public class TouchMove : MonoBehaviour
                     MoveCar(transform.position);
                     isMoving = false;
                     rb.velocity = Vector2.zero;
-                    rb.velocity = new Vector2(0, 0);
                     carSprite.rotation = Quaternion.Euler(0, 0, 0);
                 }
             }
@@ -322,7 +321,6 @@ public class TouchMove : MonoBehaviour
         MoveCar(transform.position);
         isMoving = false;
         rb.velocity = Vector2.zero;
-        rb.velocity = new Vector2(0, 0);
         carSprite.rotation = Quaternion.Euler(0, 0, 0);
     }
 }

@@ -56,10 +56,7 @@ public class TrafficCarHealth : MonoBehaviour
             // Explosive cars make their ripple inside Death, so it is made here only for the rest.
             if (!explode)
             {
-                float my = transform.position.y;
-                float mx = transform.position.x;
-
-                Vector3 ripple = new Vector3(mx, my, 0);
+                Vector3 ripple = new Vector3(transform.position.x, transform.position.y, 0);
 
                 RipplePostProcessor.instance.RippleEffect(ripple);
             }
@@ -107,7 +104,7 @@ public class TrafficCarHealth : MonoBehaviour
         health = defaultHealth + 300 * ScoreController.instance.level + 5 * ScoreController.instance.KilledCars;
 
         startHealth = health;
-        localScale.x = (float)health / (float)startHealth;
+        localScale.x = (float)health / startHealth;
         localScale.y = 0.9f;
         healthUI.transform.localScale = localScale;
         healthUI.GetComponent<SpriteRenderer>().color = startColor;
@@ -128,7 +125,7 @@ public class TrafficCarHealth : MonoBehaviour
         }
         else
         {
-            localScale.x = (float)health / (float)startHealth;
+            localScale.x = (float)health / startHealth;
             localScale.y = 0.9f;
             healthUI.transform.localScale = localScale;
             if (health < startHealth * 0.5f)
@@ -153,10 +150,7 @@ public class TrafficCarHealth : MonoBehaviour
 
             if (explode)
             {
-                float my = transform.position.y;
-                float mx = transform.position.x;
-
-                Vector3 ripple = new Vector3(mx, my, 0);
+                Vector3 ripple = new Vector3(transform.position.x, transform.position.y, 0);
 
                 RipplePostProcessor.instance.RippleEffect(ripple);
             }
